@@ -9,14 +9,10 @@ namespace BepInEx
     {
         public BepInPlugin(string guid, string name, string version)
         {
-            GUID = guid;
             Name = name;
-            Version = version;
         }
 
-        public string GUID { get; }
         public string Name { get; }
-        public string Version { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -27,14 +23,10 @@ namespace BepInEx
             HardDependency = 1,
         }
 
+        /// <summary>The loader would refuse to start the plug-in without the dependency; nothing is checked here.</summary>
         public BepInDependency(string dependencyGuid, DependencyFlags flags)
         {
-            DependencyGUID = dependencyGuid;
-            Flags = flags;
         }
-
-        public string DependencyGUID { get; }
-        public DependencyFlags Flags { get; }
     }
 
     public abstract class BaseUnityPlugin : UnityEngine.MonoBehaviour
@@ -55,16 +47,16 @@ namespace BepInEx.Logging
 {
     public class ManualLogSource
     {
+        private readonly string _sourceName;
+
         public ManualLogSource(string sourceName)
         {
-            SourceName = sourceName;
+            _sourceName = sourceName;
         }
-
-        public string SourceName { get; }
 
         public void LogError(object data)
         {
-            Console.Error.WriteLine("[Error  : " + SourceName + "] " + data);
+            Console.Error.WriteLine("[Error  : " + _sourceName + "] " + data);
         }
     }
 }
@@ -86,15 +78,14 @@ namespace BepInEx.Configuration
 
     public class ConfigEntry<T>
     {
+        private readonly AcceptableValueBase _range;
         private T _value;
 
         internal ConfigEntry(T defaultValue, ConfigDescription description)
         {
-            Description = description;
+            _range = description.AcceptableValues;
             Value = defaultValue;
         }
-
-        public ConfigDescription Description { get; }
 
         /// <summary>A value outside the acceptable range is clamped into it.</summary>
         public T Value
@@ -102,24 +93,20 @@ namespace BepInEx.Configuration
             get { return _value; }
             set
             {
-                var range = Description.AcceptableValues;
-                _value = range == null ? value : (T)range.Clamp(value);
+                _value = _range == null ? value : (T)_range.Clamp(value);
             }
         }
     }
 
+    /// <summary>The description and tags are for the configuration manager's window; only the range is kept.</summary>
     public class ConfigDescription
     {
         public ConfigDescription(string description, AcceptableValueBase acceptableValues = null, params object[] tags)
         {
-            Description = description;
             AcceptableValues = acceptableValues;
-            Tags = tags;
         }
 
-        public string Description { get; }
         public AcceptableValueBase AcceptableValues { get; }
-        public object[] Tags { get; }
     }
 
     public abstract class AcceptableValueBase
@@ -129,20 +116,20 @@ namespace BepInEx.Configuration
 
     public class AcceptableValueRange<T> : AcceptableValueBase where T : IComparable
     {
+        private readonly T _minValue;
+        private readonly T _maxValue;
+
         public AcceptableValueRange(T minValue, T maxValue)
         {
-            MinValue = minValue;
-            MaxValue = maxValue;
+            _minValue = minValue;
+            _maxValue = maxValue;
         }
-
-        public T MinValue { get; }
-        public T MaxValue { get; }
 
         public override object Clamp(object value)
         {
             var typed = (T)value;
-            if (MinValue.CompareTo(typed) > 0) return MinValue;
-            if (MaxValue.CompareTo(typed) < 0) return MaxValue;
+            if (_minValue.CompareTo(typed) > 0) return _minValue;
+            if (_maxValue.CompareTo(typed) < 0) return _maxValue;
             return typed;
         }
     }

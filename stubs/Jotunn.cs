@@ -27,12 +27,7 @@ namespace Jotunn.Utils
     {
         public NetworkCompatibilityAttribute(CompatibilityLevel level, VersionStrictness strictness)
         {
-            Level = level;
-            Strictness = strictness;
         }
-
-        public CompatibilityLevel Level { get; }
-        public VersionStrictness Strictness { get; }
     }
 }
 
