@@ -102,14 +102,13 @@ namespace ImprovedStations.Logic
             if (s.SecPerProduct <= 0d || s.Power <= 0d) return null;
             if (!s.NoInputNeeded && s.Queued <= 0) return null;
 
-            var product = s.SecPerProduct;
             // Clamped because the banked timer can run past the unit time before the station hands
             // the product out.
-            var toNext = Math.Max(0d, product - s.BakeTimer);
+            var toNext = Math.Max(0d, s.SecPerProduct - s.BakeTimer);
             var units = s.NoInputNeeded ? 1 : s.Queued;
             // Example: 30 s per unit, 10 banked, 3 queued gives 20 to the next unit and 20 + 2 ×
             // 30 = 80 in all.
-            var all = toNext + (units - 1) * product;
+            var all = toNext + (units - 1) * s.SecPerProduct;
 
             var prefix = s.Approximate ? "~" : "";
             // Times are worked in full power seconds and divided by power only for display, so
@@ -128,7 +127,7 @@ namespace ImprovedStations.Logic
                 {
                     // Counts the units finished before the fuel is gone: with 60 s of fuel, 20 to
                     // the next unit and 30 per unit, 1 + floor(40 / 30) = 2.
-                    var finished = fuelBurn < toNext ? 0 : 1 + (int)Math.Floor((fuelBurn - toNext) / product);
+                    var finished = fuelBurn < toNext ? 0 : 1 + (int)Math.Floor((fuelBurn - toNext) / s.SecPerProduct);
                     var fuelPart = " lasts " + real(fuelBurn) + " (" + finished + " of " + units + " finish)";
                     if (finished == 0) return "Fuel" + fuelPart;
                     return "Next in " + real(toNext) + ", fuel" + fuelPart;
