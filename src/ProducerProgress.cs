@@ -13,12 +13,12 @@ namespace ImprovedStations
             // Both reads default to zero, so a producer with nothing stored yet reads as no
             // progress.
             var product = zdo.GetFloat(ZDOVars.s_product, 0f);
-            var producing = zdo.GetLong(ZDOVars.s_lastTime, 0L);
-            if (producing > 0L && ZNet.instance != null)
+            var lastTime = zdo.GetLong(ZDOVars.s_lastTime, 0L);
+            if (lastTime > 0L && ZNet.instance != null)
             {
                 // A clock that reads earlier than the stored tick count is clamped to zero rather
                 // than taking progress back.
-                product += (float)Math.Max(0d, (ZNet.instance.GetTime() - new DateTime(producing)).TotalSeconds);
+                product += (float)Math.Max(0d, (ZNet.instance.GetTime() - new DateTime(lastTime)).TotalSeconds);
             }
             return product;
         }
